@@ -5,6 +5,7 @@ using GeneXus.Mail;
 using System.Security.Principal;
 using System.Xml.Serialization;
 using GeneXus.Utils;
+using Artech.Security.API;
 
 namespace GeneXus.Security.API {
    /// <summary>

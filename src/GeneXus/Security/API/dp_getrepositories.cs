@@ -5,6 +5,7 @@ using GeneXus.Data;
 using GeneXus.Metadata;
 using GeneXus.Procedure;
 using GeneXus.Utils;
+using Artech.Security.API;
 namespace GeneXus.Security.API
 {
 	public class dp_getrepositories : GXProcedure
@@ -67,7 +68,7 @@ namespace GeneXus.Security.API
 			s.args = new object[]{AV2pAdminUserName, AV3pAdminUserPass};
 			// Loads adp_getrepositories by name at run time, builds it with this context and
 			// passes user name then password; that order must match its execute signature.
-			ClassLoader.Execute("adp_getrepositories","GeneXus.Security.API","adp_getrepositories", new object[]{context}, "execute", args);
+			ClassLoader.Execute("adp_getrepositories","Artech.Security.API","adp_getrepositories", new object[]{context}, "execute", args);
 			cleanup();
 		}
 
