@@ -33,7 +33,7 @@ namespace Artech.Security.API
 			catch  (Exception e)
 			{
 				// Exceptions are logged and swallowed, so COM callers never see a failure.
-				GXUtil.SaveToEventLog((String)("GeneXus 15 U12 - Trunk"), e);
+				GXUtil.SaveToEventLog("GeneXus 15 U12 - Trunk", e);
 			}
 		}
 	}
@@ -61,7 +61,7 @@ namespace Artech.Security.API
 				// A missing user name or password becomes an empty string.
 				if (0 < args.Length)
 				{
-					aP0_pAdminUserName = (string) (args[0]);
+					aP0_pAdminUserName = args[0];
 				}
 				else
 				{
@@ -69,7 +69,7 @@ namespace Artech.Security.API
 				}
 				if (1 < args.Length)
 				{
-					aP1_pAdminUserPass = (string) (args[1]);
+					aP1_pAdminUserPass = args[1];
 				}
 				else
 				{
@@ -90,7 +90,7 @@ namespace Artech.Security.API
 			string aP1_pAdminUserPass = new string ( ' ', 0) ;
 			if (0 < args.Length)
 			{
-				aP0_pAdminUserName = (string) (args[0]);
+				aP0_pAdminUserName = args[0];
 			}
 			else
 			{
@@ -98,7 +98,7 @@ namespace Artech.Security.API
 			}
 			if (1 < args.Length)
 			{
-				aP1_pAdminUserPass = (string) (args[1]);
+				aP1_pAdminUserPass = args[1];
 			}
 			else
 			{
