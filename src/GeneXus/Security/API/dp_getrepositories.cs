@@ -47,7 +47,7 @@ namespace GeneXus.Security.API
 			Iadp_getrepositoriesQC job = null;
 			try
 			{
-				object component = Marshal.BindToMoniker("new:GeneXus.Security.API.adp_getrepositoriesQC");
+				Marshal.BindToMoniker("new:GeneXus.Security.API.adp_getrepositoriesQC");
 				// The queue moniker records the call for asynchronous delivery, so execute can
 				// return before the work runs.
 				job = (Iadp_getrepositoriesQC)Marshal.BindToMoniker("queue:/new:GeneXus.Security.API.adp_getrepositoriesQC");
@@ -64,8 +64,7 @@ namespace GeneXus.Security.API
 
 		private void executePrivate( )
 		{
-			dp_getrepositories s = this ;
-			s.args = new object[]{AV2pAdminUserName, AV3pAdminUserPass};
+			args = new object[]{AV2pAdminUserName, AV3pAdminUserPass};
 			// Loads adp_getrepositories by name at run time, builds it with this context and
 			// passes user name then password; that order must match its execute signature.
 			ClassLoader.Execute("adp_getrepositories","Artech.Security.API","adp_getrepositories", new object[]{context}, "execute", args);
