@@ -56,8 +56,8 @@ namespace Artech.Security.API
 						newArgs.Add(arg);
 				}
 				args = (string[])newArgs.ToArray(typeof(string));
-				string aP0_pAdminUserName = new string ( ' ', 0) ;
-				string aP1_pAdminUserPass = new string ( ' ', 0) ;
+				string aP0_pAdminUserName = "" ;
+				string aP1_pAdminUserPass = "" ;
 				// A missing user name or password becomes an empty string.
 				if (0 < args.Length)
 				{
@@ -86,8 +86,8 @@ namespace Artech.Security.API
 
 		public void executeCmdLine(string[] args)
 		{
-			string aP0_pAdminUserName = new string ( ' ', 0) ;
-			string aP1_pAdminUserPass = new string ( ' ', 0) ;
+			string aP0_pAdminUserName = "" ;
+			string aP1_pAdminUserPass = "" ;
 			if (0 < args.Length)
 			{
 				aP0_pAdminUserName = args[0];
